@@ -8,7 +8,7 @@ namespace PrayerTimeService
     public class PrayerTime : IPrayerTime
     {
 
-        public PrayerTimeData GetDohaPryaerTime(int day, int month)
+        public PrayerTimeData GetDohaPryaerTime(int month, int day)
         {
 
             // Resolves against the web application root, so this needs ASP.NET hosting to return a
