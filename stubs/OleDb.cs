@@ -54,9 +54,9 @@ namespace Stubs
                     var cells = Enumerable.Range(0, sheet.FieldCount);
                     var table = "[" + sheet.Name + "$]";
                     Execute("CREATE TABLE " + table + " ([" + string.Join("],[", cells.Select(sheet.GetValue)) + "])");
+                    var insert = "INSERT INTO " + table + " VALUES (" + string.Join(",", cells.Select(i => "?")) + ")";
                     while (sheet.Read())
-                        Execute("INSERT INTO " + table + " VALUES (" + string.Join(",", cells.Select(i => "?")) + ")",
-                            cells.Select(sheet.GetValue).ToArray());
+                        Execute(insert, cells.Select(sheet.GetValue).ToArray());
                 } while (sheet.NextResult());
         }
 
