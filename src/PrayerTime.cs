@@ -20,7 +20,7 @@ namespace PrayerTimeService
             var dbFactory = DbProviderFactories.GetFactory("System.Data.OleDb");
 
             // If no row matches, this is returned with every time left null.
-            PrayerTimeData PrayerTime = new PrayerTimeData();
+            PrayerTimeData prayerTime = new PrayerTimeData();
 
             using (var connection = dbFactory.CreateConnection())
             {
@@ -49,17 +49,17 @@ namespace PrayerTimeService
                         {
                             // "H:mm" gives a 24-hour clock with no leading zero on the hour: 5:07
                             // in the morning, 17:45 in the evening.
-                            PrayerTime.Fajr = Convert.ToDateTime(reader[0]).ToString("H:mm");
-                            PrayerTime.Sunrise = Convert.ToDateTime(reader[1]).ToString("H:mm");
-                            PrayerTime.Duhr = Convert.ToDateTime(reader[2]).ToString("H:mm");
-                            PrayerTime.Asr = Convert.ToDateTime(reader[3]).ToString("H:mm");
-                            PrayerTime.Magrib = Convert.ToDateTime(reader[4]).ToString("H:mm");
-                            PrayerTime.Isha = Convert.ToDateTime(reader[5]).ToString("H:mm");
+                            prayerTime.Fajr = Convert.ToDateTime(reader[0]).ToString("H:mm");
+                            prayerTime.Sunrise = Convert.ToDateTime(reader[1]).ToString("H:mm");
+                            prayerTime.Duhr = Convert.ToDateTime(reader[2]).ToString("H:mm");
+                            prayerTime.Asr = Convert.ToDateTime(reader[3]).ToString("H:mm");
+                            prayerTime.Magrib = Convert.ToDateTime(reader[4]).ToString("H:mm");
+                            prayerTime.Isha = Convert.ToDateTime(reader[5]).ToString("H:mm");
                         }
                     }
                 }
             }
-            return PrayerTime;
+            return prayerTime;
 
         }
 
